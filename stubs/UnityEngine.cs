@@ -32,7 +32,7 @@ namespace UnityEngine
             LoadScene();
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
-            time += Time.deltaTime;
+            time = Math.Round(time + Time.deltaTime, 6);
             keysDown = pressed;
             pressed = new HashSet<string>();
             foreach (AudioSource s in playing) s.time += Time.deltaTime;
