@@ -93,7 +93,7 @@ public class JobTests
         Play.Words("BOOK");
         Play.Load("CharSelect");
         Play.Click("Char3");
-        Assert.Equal(new[] { "voice 3" }, Play.Sounds);
+        Assert.Equal(new[] { "select music", "voice 3" }, Play.Sounds);
         Play.Wait(1.44f);
         Assert.Equal("CharSelect", Play.Scene);
         Play.Wait(0.06f);
@@ -192,9 +192,9 @@ public class JobTests
         Play.Wait(1);
         GameController.coinScore = 5;
         Play.Robot();
-        Play.Wait(0.5f);
+        Play.Wait(0.6f);
         Play.Robot();
-        Play.Wait(0.5f);
+        Play.Wait(0.6f);
         Play.Robot();
         Play.Wait(0.02f);
         Assert.Equal(0, runner.Life());

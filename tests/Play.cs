@@ -18,9 +18,9 @@ static class Play
     public static void Load(string scene)
     {
         Time.timeScale = 1;
+        AudioSource.started.Clear();
         SceneManager.LoadScene(scene);
         Engine.RunFrame(Frame);
-        AudioSource.started.Clear();
     }
 
     public static void Wait(float seconds)
@@ -50,15 +50,15 @@ static class Play
 
     public static SpawnerItem Spawner { get { return GameObject.FindWithTag("SPAWNITEM").GetComponent<SpawnerItem>(); } }
 
-    /// <summary>Opens Main1 with this character and stage word; the spawner is stopped when asked.</summary>
-    public static NejikoController Stage(int character, string word = "BOOK", bool spawning = false)
+    /// <summary>Opens Main1 with this character, stage word and coins; the spawner is stopped and its first pickup gone.</summary>
+    public static NejikoController Stage(int character, string word = "BOOK", int coins = 0)
     {
         CharacterSelect.charNum = character;
         Words(word);
         GameController.sceneNum = 1;
-        GameController.coinScore = 0;
+        GameController.coinScore = coins;
         Load("Main1");
-        Spawner.enabled = spawning;
+        Spawner.enabled = false;
         foreach (Component item in Object.FindObjectsOfType<BoxCollider>().Where(b => b.isTrigger)) Object.Destroy(item.gameObject);
         return Player;
     }
