@@ -124,7 +124,7 @@ public class RunnerRuleTests
     public void TheFlyerStopsPastItsPointAndAJumpSetsItFlyingOn()
     {
         NejikoController flyer = Play.Stage(4);
-        while (flyer.speedZ > 0)
+        for (int i = 0; i < 70 && flyer.speedZ > 0; i++)
         {
             flyer.transform.position = flyer.transform.position + new Vector3(0, 0, 5);
             Play.Wait(0.02f);
