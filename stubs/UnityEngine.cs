@@ -8,7 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -37,7 +36,7 @@ namespace UnityEngine
             pressed = new HashSet<string>();
             foreach (AudioSource s in playing) s.time += Time.deltaTime;
             StartPending();
-            ForEachBehaviour(b => b.enabled && b.started, "Update");
+            ForEachBehaviour("Update");
             foreach (Waiting w in waiting.ToList())
             {
                 if (waiting.Contains(w) && frame > w.frame && time >= w.until)
@@ -46,11 +45,10 @@ namespace UnityEngine
                     w.Run();
                 }
             }
-            ForEachBehaviour(b => b.enabled && b.started, "LateUpdate");
+            ForEachBehaviour("LateUpdate");
             foreach (Rigidbody body in Live<Rigidbody>()) body.Step();
             foreach (GameObject go in toDestroy) Kill(go);
             toDestroy.Clear();
-            keysDown.Clear();
             LoadScene();
         }
 
@@ -66,7 +64,6 @@ namespace UnityEngine
 
         internal static void Kill(GameObject go)
         {
-            go.destroyed = true;
             objects.Remove(go);
             waiting.RemoveAll(w => w.owner.gameObject == go);
             playing.RemoveAll(s => s.gameObject == go);
@@ -91,11 +88,12 @@ namespace UnityEngine
             Call(b, "Awake");
         }
 
-        static void ForEachBehaviour(Func<MonoBehaviour, bool> when, string method)
+        /// <summary>Calls the method of each started, enabled behaviour whose object is still active.</summary>
+        static void ForEachBehaviour(string method)
         {
-            foreach (MonoBehaviour b in Live<MonoBehaviour>().ToList())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>())
             {
-                if (!b.gameObject.destroyed && b.gameObject.activeInHierarchy && when(b)) Call(b, method);
+                if (b.enabled && b.started && b.gameObject.activeInHierarchy) Call(b, method);
             }
         }
 
@@ -141,7 +139,6 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        internal bool destroyed;
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -209,7 +206,7 @@ namespace UnityEngine
 
         public void SetActive(bool value) { active = value; }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
@@ -219,7 +216,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
+        internal Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
@@ -262,10 +259,9 @@ namespace UnityEngine
 
         internal override void Cloned() { awoken = started = false; }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             new Waiting { owner = this, routine = routine }.Run();
-            return new Coroutine();
         }
 
         public void Invoke(string methodName, float time)
@@ -274,11 +270,7 @@ namespace UnityEngine
         }
     }
 
-    public class Coroutine { }
-
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
 
@@ -371,7 +363,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
@@ -475,12 +466,12 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
 
         /// <summary>The box this collider fills, as its lowest and highest corners.</summary>
-        internal virtual Vector3[] Box() { return null; }
+        internal abstract Vector3[] Box();
 
         internal bool Overlaps(Collider other)
         {
@@ -521,10 +512,9 @@ namespace UnityEngine
             isGrounded = p.y <= 0;
             if (isGrounded) p.y = 0;
             transform.position = p;
-            foreach (Collider other in Engine.Live<Collider>().Where(c => c != this).ToList())
+            foreach (Collider other in Engine.Live<Collider>().Where(c => c != this))
             {
-                bool overlaps = !other.gameObject.destroyed && Overlaps(other);
-                if (!overlaps)
+                if (!Overlaps(other))
                 {
                     touching.Remove(other);
                 }
