@@ -12,11 +12,11 @@ public class JobTests
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("HighScore", 321);
-        PlayerPrefs.SetInt("TotalCoin", 12345);
+        PlayerPrefs.SetInt("TotalCoin", 10000);
         PlayerPrefs.SetInt("quizRightCnt", 3);
         PlayerPrefs.SetInt("quizWrongCnt", 1);
         Play.Load("Title");
-        Assert.Equal("<color=#FF5EB1FF>12345</color>", Play.Text("TotalCoin"));
+        Assert.Equal("<color=#FF5EB1FF>10000</color>", Play.Text("TotalCoin"));
         Play.Click("Record");
         Assert.Contains(">321</color>m", Play.Text("HighScore"));
         Assert.EndsWith(">3</color>/4", Play.Text("QuizRight"));

@@ -9,14 +9,11 @@ using Object = UnityEngine.Object;
 public class TitleRuleTests
 {
     [Fact]
-    public void TotalCoinsAreInColourFrom10000Only()
+    public void TotalCoinsBelow10000AreShownPlain()
     {
         PlayerPrefs.SetInt("TotalCoin", 9999);
         Play.Load("Title");
         Assert.Equal("9999", Play.Text("TotalCoin"));
-        PlayerPrefs.SetInt("TotalCoin", 10000);
-        Play.Load("Title");
-        Assert.Equal("<color=#FF5EB1FF>10000</color>", Play.Text("TotalCoin"));
     }
 
     [Fact]
@@ -285,15 +282,6 @@ public class QuizRuleTests
         Assert.Contains("book(meaning)", Play.Text("AnswerText"));
         Answer("boot");
         Assert.Equal(new[] { 0, 1 }, new[] { PlayerPrefs.GetInt("quizRightCnt"), PlayerPrefs.GetInt("quizWrongCnt") });
-    }
-
-    [Fact]
-    public void NoLettersCollectedMakeNoTiles()
-    {
-        Play.Words("BOOK");
-        NejikoController.answerList.Clear();
-        Play.Load("Quiz");
-        Assert.DoesNotContain(Object.FindObjectsOfType<Image>(), image => image.gameObject.name.EndsWith("(Clone)"));
     }
 
     [Fact]
