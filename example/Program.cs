@@ -69,7 +69,7 @@ public static class Program
         }
         else if (verb == "click" || verb == "set")
         {
-            return "no such object here: " + line;
+            return "no such object, or no such value for it, here: " + line;
         }
         else
         {

@@ -75,9 +75,9 @@ static class Play
     }
 
     /// <summary>Clones a scene prefab just ahead of the player, where the player meets it.</summary>
-    public static GameObject Ahead(GameObject prefab)
+    public static void Ahead(GameObject prefab)
     {
-        return Object.Instantiate(prefab, Player.transform.position + new Vector3(0, 1.2f, 0.6f), Quaternion.Euler(0, 180, 0));
+        Object.Instantiate(prefab, Player.transform.position + new Vector3(0, 1.2f, 0.6f), Quaternion.Euler(0, 180, 0));
     }
 
     /// <summary>Moves the next robot just ahead of the player and runs the frame of the hit.</summary>
