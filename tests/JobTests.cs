@@ -30,10 +30,9 @@ public class JobTests
         Play.Load("Title");
         Play.Click("Option");
         Assert.True(Play.Active("OptionPopup"));
-        GameObject.Find("Volume").GetComponent<Slider>().value = 0.8f;
-        Play.Wait(0.02f);
+        Play.Set("Volume", 0.8f);
         Assert.Equal(0.8f, Camera.main.GetComponent<AudioSource>().volume);
-        GameObject.Find("EffectVolume").GetComponent<Slider>().value = -30;
+        Play.Set("EffectVolume", -30);
         Assert.True(Scenes.mixer.GetFloat("EffectVol", out float effectVol));
         Assert.Equal(-30, effectVol);
         Play.Click("Ok");
@@ -191,12 +190,7 @@ public class JobTests
         NejikoController runner = Play.Stage(1);
         Play.Wait(1);
         GameController.coinScore = 5;
-        Play.Robot();
-        Play.Wait(0.6f);
-        Play.Robot();
-        Play.Wait(0.6f);
-        Play.Robot();
-        Play.Wait(0.02f);
+        Play.LoseAllLives();
         Assert.Equal(0, runner.Life());
         Assert.False(Play.Active("Life1"));
         Assert.Equal((int)runner.transform.position.z, PlayerPrefs.GetInt("HighScore"));
@@ -245,7 +239,7 @@ public class JobTests
         PlayerPrefs.SetInt("quizRightCnt", 4);
         Play.Words("BOOK");
         Play.Load("Quiz");
-        GameObject.Find("Answer").GetComponent<InputField>().text = "BoOk";
+        Play.Set("Answer", "BoOk");
         Play.Click("Submit");
         Assert.Equal(5, PlayerPrefs.GetInt("quizRightCnt"));
         Assert.Contains("book(meaning)", Play.Text("AnswerText"));

@@ -34,6 +34,20 @@ static class Play
         Engine.RunFrame(Frame);
     }
 
+    /// <summary>Sets a slider's value, as the console's set command does, and runs a frame.</summary>
+    public static void Set(string name, float value)
+    {
+        GameObject.Find(name).GetComponent<Slider>().value = value;
+        Engine.RunFrame(Frame);
+    }
+
+    /// <summary>Types into an input field and runs a frame.</summary>
+    public static void Set(string name, string text)
+    {
+        GameObject.Find(name).GetComponent<InputField>().text = text;
+        Engine.RunFrame(Frame);
+    }
+
     public static void Key(string key)
     {
         Engine.PressKey(key);
@@ -84,6 +98,17 @@ static class Play
     public static void Robot()
     {
         GameObject.FindWithTag("Robo").transform.position = Player.transform.position + new Vector3(0, 0, 0.6f);
+        Wait(0.02f);
+    }
+
+    /// <summary>Three robot hits, each once the stun of the last is over, and the frame that sees no life left.</summary>
+    public static void LoseAllLives()
+    {
+        Robot();
+        Wait(0.6f);
+        Robot();
+        Wait(0.6f);
+        Robot();
         Wait(0.02f);
     }
 

@@ -22,8 +22,7 @@ public class TitleRuleTests
         TitleController.volumeScale = 0.3f;
         Play.Load("Title");
         Play.Click("Option");
-        GameObject.Find("Volume").GetComponent<Slider>().value = 0.9f;
-        Play.Wait(0.02f);
+        Play.Set("Volume", 0.9f);
         Assert.Equal(0.9f, Camera.main.GetComponent<AudioSource>().volume);
         Play.Click("Cancel");
         Assert.Equal(0.3f, Camera.main.GetComponent<AudioSource>().volume);
@@ -197,22 +196,12 @@ public class RunnerRuleTests
 /// <summary>The rules of a stage's end: records, coins and the ad.</summary>
 public class StageEndRuleTests
 {
-    static void Die()
-    {
-        Play.Robot();
-        Play.Wait(0.6f);
-        Play.Robot();
-        Play.Wait(0.6f);
-        Play.Robot();
-        Play.Wait(0.02f);
-    }
-
     [Fact]
     public void TheHighScoreIsKeptOnlyWhenBeaten()
     {
         PlayerPrefs.SetInt("HighScore", 1000);
         Play.Stage(1);
-        Die();
+        Play.LoseAllLives();
         Assert.Equal(1000, PlayerPrefs.GetInt("HighScore"));
     }
 
@@ -225,7 +214,7 @@ public class StageEndRuleTests
         Play.Ahead(Play.Spawner.coinItem);
         Play.Wait(0.04f);
         int gained = int.Parse(Play.Text("Coin")) - 30;
-        Die();
+        Play.LoseAllLives();
         Assert.Equal(500 + gained, PlayerPrefs.GetInt("TotalCoin"));
     }
 
@@ -246,12 +235,6 @@ public class StageEndRuleTests
 /// <summary>The quiz's rules: tries, the countdown, the tiles and the last stage.</summary>
 public class QuizRuleTests
 {
-    static void Answer(string text)
-    {
-        GameObject.Find("Answer").GetComponent<InputField>().text = text;
-        Play.Click("Submit");
-    }
-
     [Fact]
     public void AWrongAnswerBeforeTheCountdownEndsCountsAndLeavesTheQuizOpen()
     {
@@ -259,10 +242,12 @@ public class QuizRuleTests
         PlayerPrefs.SetInt("quizWrongCnt", 0);
         Play.Words("BOOK");
         Play.Load("Quiz");
-        Answer("boot");
+        Play.Set("Answer", "boot");
+        Play.Click("Submit");
         Assert.Equal(1, PlayerPrefs.GetInt("quizWrongCnt"));
         Assert.DoesNotContain("book", Play.Text("AnswerText"));
-        Answer("book");
+        Play.Set("Answer", "book");
+        Play.Click("Submit");
         Assert.Equal(1, PlayerPrefs.GetInt("quizRightCnt"));
     }
 
@@ -278,9 +263,11 @@ public class QuizRuleTests
         Assert.Equal("TIMER \n1 SECONDS", Play.Text("Timer"));
         Play.Wait(0.1f);
         Assert.Contains("다음 스테이지", Play.Text("Timer"));
-        Answer("book");
+        Play.Set("Answer", "book");
+        Play.Click("Submit");
         Assert.Contains("book(meaning)", Play.Text("AnswerText"));
-        Answer("boot");
+        Play.Set("Answer", "boot");
+        Play.Click("Submit");
         Assert.Equal(new[] { 0, 1 }, new[] { PlayerPrefs.GetInt("quizRightCnt"), PlayerPrefs.GetInt("quizWrongCnt") });
     }
 
