@@ -10,12 +10,7 @@ public class JobTests
     [Fact]
     public void TitleShowsTheRecords()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("HighScore", 321);
-        PlayerPrefs.SetInt("TotalCoin", 10000);
-        PlayerPrefs.SetInt("quizRightCnt", 3);
-        PlayerPrefs.SetInt("quizWrongCnt", 1);
-        Play.Load("Title");
+        Play.Title(321, 10000, 3, 1);
         Assert.Equal("<color=#FF5EB1FF>10000</color>", Play.Text("TotalCoin"));
         Play.Click("Record");
         Assert.Contains(">321</color>m", Play.Text("HighScore"));
@@ -43,11 +38,7 @@ public class JobTests
     [Fact]
     public void ResetClearsTheRecordsButKeepsTheCoins()
     {
-        PlayerPrefs.SetInt("HighScore", 50);
-        PlayerPrefs.SetInt("TotalCoin", 70);
-        PlayerPrefs.SetInt("quizRightCnt", 2);
-        PlayerPrefs.SetInt("quizWrongCnt", 2);
-        Play.Load("Title");
+        Play.Title(50, 70, 2, 2);
         Play.Click("Record");
         Assert.Contains(">50</color>m", Play.Text("HighScore"));
         Play.Click("Reset");

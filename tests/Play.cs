@@ -23,6 +23,16 @@ static class Play
         Engine.RunFrame(Frame);
     }
 
+    /// <summary>Saves the records the title shows, then opens the title.</summary>
+    public static void Title(int highScore, int totalCoin, int rightCount, int wrongCount)
+    {
+        PlayerPrefs.SetInt("HighScore", highScore);
+        PlayerPrefs.SetInt("TotalCoin", totalCoin);
+        PlayerPrefs.SetInt("quizRightCnt", rightCount);
+        PlayerPrefs.SetInt("quizWrongCnt", wrongCount);
+        Load("Title");
+    }
+
     public static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / Frame); i++) Engine.RunFrame(Frame);
