@@ -85,13 +85,18 @@ public static class Program
         foreach (Transform t in Object.FindObjectsOfType<Transform>())
         {
             GameObject go = t.gameObject;
+            Text text = go.GetComponent<Text>();
+            Toggle toggle = go.GetComponent<Toggle>();
+            Slider slider = go.GetComponent<Slider>();
+            InputField input = go.GetComponent<InputField>();
+            Image image = go.GetComponent<Image>();
             string shown = string.Join(", ", new[]
             {
-                go.GetComponent<Text>() == null ? null : "\"" + go.GetComponent<Text>().text.Replace("\n", "\\n") + "\"" + Tint(go.GetComponent<Text>().color),
-                go.GetComponent<Toggle>() == null ? null : go.GetComponent<Toggle>().isOn ? "on" : "off",
-                go.GetComponent<Slider>() == null ? null : go.GetComponent<Slider>().value.ToString("0.##", CultureInfo.InvariantCulture),
-                go.GetComponent<InputField>() == null ? null : "input \"" + go.GetComponent<InputField>().text + "\"",
-                go.GetComponent<Image>() == null ? null : "image " + (go.GetComponent<Image>().sprite == null ? "none" : go.GetComponent<Image>().sprite.name) + Tint(go.GetComponent<Image>().color),
+                text == null ? null : "\"" + text.text.Replace("\n", "\\n") + "\"" + Tint(text.color),
+                toggle == null ? null : toggle.isOn ? "on" : "off",
+                slider == null ? null : slider.value.ToString("0.##", CultureInfo.InvariantCulture),
+                input == null ? null : "input \"" + input.text + "\"",
+                image == null ? null : "image " + (image.sprite == null ? "none" : image.sprite.name) + Tint(image.color),
             }.Where(s => s != null));
             if (shown != "") Console.WriteLine("  " + go.name + ": " + shown);
         }
