@@ -109,14 +109,19 @@ public static class Program
         GameObject player = GameObject.FindWithTag("Player");
         if (player != null)
         {
+            float z = player.transform.position.z;
             Console.WriteLine("  player: at " + player.transform.position + ", scale " + player.transform.localScale.x.ToString("0.##", CultureInfo.InvariantCulture)
                 + ", animation " + player.GetComponent<Animator>().lastState);
+            Console.WriteLine("  camera: at " + Camera.main.transform.position + "; seagull: at "
+                + string.Join(" ", Object.FindObjectsOfType<SeagullMove>().Select(s => s.transform.position)));
+            // Only what is from 5 m behind the player to 50 m ahead, so the screen stays readable.
+            Func<Component, bool> near = c => c.transform.position.z >= z - 5 && c.transform.position.z <= z + 50;
+            Component[] pickups = Object.FindObjectsOfType<Item>().Concat<Component>(Object.FindObjectsOfType<ItemTurbo>())
+                .Concat(Object.FindObjectsOfType<ItemBig>()).Concat(Object.FindObjectsOfType<ItemCoin>()).Where(near).ToArray();
+            if (pickups.Length > 0) Console.WriteLine("  pickups: " + Places(pickups));
+            Component[] robots = Object.FindObjectsOfType<EnemyMove>().Where(near).ToArray();
+            if (robots.Length > 0) Console.WriteLine("  robots: " + Places(robots));
         }
-        Component[] pickups = Object.FindObjectsOfType<Item>().Concat<Component>(Object.FindObjectsOfType<ItemTurbo>())
-            .Concat(Object.FindObjectsOfType<ItemBig>()).Concat(Object.FindObjectsOfType<ItemCoin>()).ToArray();
-        if (pickups.Length > 0) Console.WriteLine("  pickups: " + Places(pickups));
-        EnemyMove[] robots = Object.FindObjectsOfType<EnemyMove>();
-        if (robots.Length > 0) Console.WriteLine("  robots: " + Places(robots));
         if (Advertisement.isShowing) Console.WriteLine("  ad showing: rewarded video (ad finished|skipped|failed)");
         if (Time.timeScale == 0) Console.WriteLine("  paused");
     }

@@ -144,10 +144,10 @@ public static class Scenes
         spawner.bigItem = Pickup<ItemBig>(prefabs, "Big", "Untagged");
         spawner.coinItem = Pickup<ItemCoin>(prefabs, "Coin", "Untagged");
 
-        // Robots every 12 m, lanes 1, -1, 2, -2, 0 in turn: a runner that never steers meets one
-        // every 60 m.
+        // Robots every 12 m along the whole track (10 km), lanes 1, -1, 2, -2, 0 in turn: a runner
+        // that never steers meets one every 60 m.
         int[] lanes = { 0, 1, -1, 2, -2 };
-        for (int i = 1; i <= 40; i++)
+        for (int i = 1; 12 * i <= 10000; i++)
         {
             BoxCollider robot = Add<BoxCollider>("Robo" + i, null, typeof(Animator), typeof(Rigidbody), typeof(EnemyMove));
             robot.gameObject.tag = "Robo";
