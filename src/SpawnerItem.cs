@@ -23,8 +23,8 @@ public class SpawnerItem : MonoBehaviour {
     public GameObject bigItem;
 
     /// <summary>
-    /// Counts letters spawned so far; once it reaches templist.Count, no more quiz letters are
-    /// drawn.
+    /// Index in templist after the last letter spawned; once it reaches templist.Count, no more
+    /// quiz letters are drawn.
     /// </summary>
     private int listIdx; // 맞는 알파벳 퀴즈 list 인덱스
 
@@ -117,7 +117,7 @@ public class SpawnerItem : MonoBehaviour {
                         SpawnPos = transform.position + new Vector3(Pos ,PosY, PosZ);
                         // Turned 180 degrees about Y, the same as every other pickup.
                         Instantiate(qItemList[idx], SpawnPos, Quaternion.Euler(0, 180, 0));
-                        listIdx++;
+                        listIdx = i + 1;
                         return;
                     }
                 }

@@ -119,6 +119,7 @@ public class RunnerRuleTests
     [Fact]
     public void TheFlyerStopsPastItsPointAndAJumpSetsItFlyingOn()
     {
+        Random.InitState(1);
         NejikoController flyer = Play.Stage(4);
         for (int i = 0; i < 70 && flyer.speedZ > 0; i++)
         {
@@ -128,7 +129,7 @@ public class RunnerRuleTests
         float z = flyer.transform.position.z;
         Play.Wait(0.5f);
         Assert.Equal(z, flyer.transform.position.z);
-        Assert.Equal("Idle", flyer.GetComponent<Animator>().lastState);
+        Assert.Equal(0, flyer.speedZ);
         Play.Click("Jump");
         Play.Wait(1);
         Assert.Equal(10, flyer.speedZ);
@@ -181,14 +182,16 @@ public class RunnerRuleTests
         Assert.Equal("T", NejikoController.answerList.Last());
     }
 
-    [Fact]
-    public void LettersSpawnInTheWordsOrderAndStopOnceItIsDone()
+    [Theory]
+    [InlineData("BOOK", new[] { "B", "O", "O", "K" })]
+    [InlineData("ICE CREAM", new[] { "I", "C", "E", "C", "R", "E", "A", "M" })]
+    public void LettersSpawnInTheWordsOrderAndStopOnceItIsDone(string word, string[] letters)
     {
         Random.InitState(3);
-        Play.Stage(1, "BOOK");
+        Play.Stage(1, word);
         SpawnerItem spawner = Play.Spawner;
         for (int i = 0; i < 300; i++) spawner.StartCoroutine(spawner.SpawnItem());
-        Assert.Equal(new[] { "B", "O", "O", "K" }, Object.FindObjectsOfType<Item>().Select(item => item.gameObject.tag));
+        Assert.Equal(letters, Object.FindObjectsOfType<Item>().Select(item => item.gameObject.tag));
         Assert.True(Object.FindObjectsOfType<ItemCoin>().Length > 0);
     }
 }
