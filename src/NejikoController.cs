@@ -23,7 +23,7 @@ public class NejikoController : MonoBehaviour
     Animator animator;
     Vector3 moveDirection = Vector3.zero;
     int targetLane;
-    int life = 3;
+    int life = DefaultLife;
     float recoverTime = 0.0f;
 
     public float gravity;
