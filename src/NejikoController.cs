@@ -49,7 +49,7 @@ public class NejikoController : MonoBehaviour
     bool isChickenFlyOverFIX;
     bool isChickenFlyOver;
 
-    int randomNum;
+    int stopPointZ;
 
     public int Life()
     {
@@ -81,7 +81,7 @@ public class NejikoController : MonoBehaviour
         }
         // The int overload excludes 300, so character 4 first stops flying somewhere at z 10 to
         // 299.
-        randomNum = UnityEngine.Random.Range(10, 300);
+        stopPointZ = UnityEngine.Random.Range(10, 300);
     }
    
     void Update()
@@ -152,8 +152,8 @@ public class NejikoController : MonoBehaviour
         if(CharacterSelect.charNum == 4)
         {
             // isChickenFlyOverFIX makes FlyOver fire once per stop point; Jump clears it and moves
-            // randomNum 200 to 399 further on.
-            if (gameObject.transform.position.z > randomNum && isChickenFlyOverFIX == false)
+            // stopPointZ 200 to 399 further on.
+            if (gameObject.transform.position.z > stopPointZ && isChickenFlyOverFIX == false)
             {
                 isChickenFlyOverFIX = true;
                 isChickenFlyOver = true;
@@ -258,8 +258,7 @@ public class NejikoController : MonoBehaviour
             speedZ = 10;
             accelerationZ = 15;
             isChickenFlyOver = false;
-            int randomFly = UnityEngine.Random.Range(200, 400);
-            randomNum += randomFly;
+            stopPointZ += UnityEngine.Random.Range(200, 400);
             isChickenFlyOverFIX = false;
             controller.center = new Vector3(0, 1.8f, 0);
         }
