@@ -59,7 +59,7 @@ public class NejikoController : MonoBehaviour
     /// <summary>
     /// Stunned while recoverTime is positive or life is gone; this blocks input and further hits.
     /// </summary>
-    public bool IsStan()
+    public bool IsStun()
     {
         return recoverTime > 0.0f || life <= 0;
     }
@@ -102,7 +102,7 @@ public class NejikoController : MonoBehaviour
 
         // While stunned, forward and sideways motion is zeroed but y is kept, so gravity still
         // acts.
-        if (IsStan())
+        if (IsStun())
         {
             moveDirection.x = 0;
             moveDirection.z = 0;
@@ -165,7 +165,7 @@ public class NejikoController : MonoBehaviour
 
     public void MoveToLeft()
     {
-        if (IsStan())
+        if (IsStun())
         {
             return;
         }
@@ -192,7 +192,7 @@ public class NejikoController : MonoBehaviour
     }
     public void MoveToRight()
     {
-        if (IsStan())
+        if (IsStun())
         {
             return;
         }
@@ -239,7 +239,7 @@ public class NejikoController : MonoBehaviour
 
     public void Jump()
     {
-        if (IsStan())
+        if (IsStun())
         {
             return;
         }
@@ -310,7 +310,7 @@ public class NejikoController : MonoBehaviour
 
         // Hits are ignored while stunned, so one robot costs one life. Each hit stuns for 0.5
         // seconds and destroys the robot.
-        if (IsStan())
+        if (IsStun())
         {
             return;
         }

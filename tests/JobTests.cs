@@ -146,13 +146,13 @@ public class JobTests
         NejikoController runner = Play.Stage(1);
         Play.Robot();
         Assert.Equal(2, runner.Life());
-        Assert.True(runner.IsStan());
+        Assert.True(runner.IsStun());
         Play.Wait(0.02f);
         Assert.False(Play.Active("Life3"));
         Assert.True(Play.Active("Life2"));
         Assert.Null(GameObject.Find("Robo1"));
         Play.Wait(0.5f);
-        Assert.False(runner.IsStan());
+        Assert.False(runner.IsStun());
         Transform seagull = GameObject.Find("Seagull").transform;
         float[] heights = Enumerable.Range(0, 80).Select(i => { Play.Wait(0.02f); return seagull.position.y; }).ToArray();
         Assert.True(heights.Max() >= 2 && heights.Min() <= 1.03f);
