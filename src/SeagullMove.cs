@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SeagullMove : MonoBehaviour {
 
-    int a = 1;
+    int direction = 1;
     bool upDownFlag = true;
 
     /// <summary>
@@ -15,7 +15,7 @@ public class SeagullMove : MonoBehaviour {
         {
             if (upDownFlag)
             {
-                transform.position += new Vector3(0, 0.03f * a, 0);
+                transform.position += new Vector3(0, 0.03f * direction, 0);
 
                 // Turns around at y 2.0, then again at y 1.0 below.
                 if (transform.position.y >= 2.0f)
@@ -26,14 +26,14 @@ public class SeagullMove : MonoBehaviour {
                 {
                     if (transform.position.y <= 1.0f)
                     {
-                        a *= (-1);
+                        direction *= (-1);
                     }
                 }
 
             }
             else
             {
-                transform.position += new Vector3(0, -0.03f * a, 0);
+                transform.position += new Vector3(0, -0.03f * direction, 0);
 
                 if (transform.position.y <= 1.0f)
                 {
@@ -43,7 +43,7 @@ public class SeagullMove : MonoBehaviour {
                 {
                     if (transform.position.y <= 1.0f)
                     {
-                        a *= (-1);
+                        direction *= (-1);
                     }
                 }
 
