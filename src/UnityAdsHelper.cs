@@ -9,7 +9,7 @@ public class UnityAdsHelper : MonoBehaviour
     private const string rewarded_video_id = "rewardedVideo"; //보상형비디오ID
 
     public GameController gm;
-    private int i; //코인추가용
+    private int rewardCoinCount; //코인추가용
 
     // Start is called before the first frame update
     void Start()
@@ -61,12 +61,12 @@ public class UnityAdsHelper : MonoBehaviour
 
         // Adds one coin per pass, so it takes 100 passes and at least one frame each. At 60 fps
         // that is about 1.7 seconds.
-        while (i < 100)
+        while (rewardCoinCount < 100)
         {
             GameController.coinScore++; //코인값증가
             GameController.totCoin++; //전체코인값 증가
             GameController.stageCoinScore++;
-            i++;
+            rewardCoinCount++;
             gm.coinRewardLabel.text = "+100(광고 시청 보상)";
 
             gm.coinLabel.text = GameController.coinScore.ToString();
@@ -77,7 +77,7 @@ public class UnityAdsHelper : MonoBehaviour
         gm.coinRewardLabel.gameObject.SetActive(false); //text비활성화
         // The total is saved only after all 100 coins are added.
         PlayerPrefs.SetInt("TotalCoin", GameController.totCoin); //토탈코인 저장
-        if (i == 100) //다 돌았을때
+        if (rewardCoinCount == 100) //다 돌았을때
         {
             QuizSceneCall(); //퀴즈신으로 이동          
         }
