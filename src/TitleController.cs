@@ -53,7 +53,7 @@ public class TitleController : MonoBehaviour
         // Totals of 10000 or more are shown in colour.
         if(totalCoin >= 10000)
         {
-            totalCoinLabel.text = ("<color=#FF5EB1FF>" + totalCoin + "</color>").ToString();
+            totalCoinLabel.text = "<color=#FF5EB1FF>" + totalCoin + "</color>";
         }
         else
         {
