@@ -45,15 +45,13 @@ public class SpawnerItem : MonoBehaviour {
         // follow target.
         nejiko = simpleFollow.target;
 
-        char c;
         string word = QuizBox.qListBox[GM.quizNum]; //스테이지에 해당하는 문자열 가져옴
 
         for (int i = 0; i < word.Length; i++)
         {
-            c = word[i];
             // Stored as one-character strings so each can be compared with the preObjsText
             // entries.
-            templist.Add(c.ToString());
+            templist.Add(word[i].ToString());
         }               
     }
 
