@@ -20,11 +20,11 @@ public class SimpleFollow : MonoBehaviour
 
 
             // The listeners look up NejikoController at click time, not at binding time.
-            buttonLeft.GetComponent<Button>().onClick.AddListener(
+            buttonLeft.onClick.AddListener(
                () => { target.GetComponent<NejikoController>().MoveToLeft(); });
-            buttonRight.GetComponent<Button>().onClick.AddListener(
+            buttonRight.onClick.AddListener(
                () => { target.GetComponent<NejikoController>().MoveToRight(); });
-            buttonJump.GetComponent<Button>().onClick.AddListener(
+            buttonJump.onClick.AddListener(
                 () => { target.GetComponent<NejikoController>().Jump(); });
         }
         
